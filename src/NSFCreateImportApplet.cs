@@ -4,13 +4,9 @@ using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
 using Welririx.UI.Web;
-using Welririx.UI.Web.Unmanaged;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
-using Welririx.UI.Web.Services;
 using System.Web.UI;
-using Welririx.Resources;
-using Welririx.Toolset;
 using System.Drawing;
 
 namespace Welririx.Billing

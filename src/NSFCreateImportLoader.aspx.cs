@@ -3,18 +3,8 @@ using System.Security.Principal;
 using System.Web;
 using System.Web.SessionState;
 
-using Welririx.Applets.Common;
-using Welririx.Data;
-using Welririx.Data.Permissions;
-using Welririx.Enum;
-using Welririx.Exceptions;
-using Welririx.Interfaces;
-using Welririx.Security.Web;
-using Welririx.Security.Permissions;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web;
-using Welririx.Web;
-using Welririx.Applets.Billing;
 using System.Security.Cryptography;
 
 namespace Welririx.Billing

@@ -6,10 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using Welririx.Web;
 using Welririx.Billing;
-using Welririx.Applets.Billing;
-using Welririx.Applets.Common;
 using Welririx.UI.Web.Controls;
 
 namespace Welririx.Billing

@@ -1,16 +1,10 @@
 #region U S I N G(s)
 using System;
 
-using Welririx.Data;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
-using Welririx.Core.Data.Filter;
 using Welririx.Core.Data.Paging;
-using Welririx.Core.Exchange;
-using Welririx.Core.Logging;
-using Welririx.Core.SQLBuilding;
-using Welririx.Core.AccessControl;
 
 using Welririx.UI.Web.Controls;
 #endregion U S I N G(s)

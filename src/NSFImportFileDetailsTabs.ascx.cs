@@ -1,7 +1,6 @@
 #region U S I N G(s)
 using System;
 using Welririx.Core;
-using Welririx.Core.AccessControl;
 
 using Welririx.UI.Web.Controls;
 #endregion U S I N G(s)

@@ -6,7 +6,6 @@ using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.DataInput;
 using Welririx.Core.DataOutput;
-using Welririx.Billing.PaymentCommon;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using System.IO;
@@ -1301,7 +1300,7 @@ namespace Welririx.Billing
             Result l_objresult = Result.Success;
             DataTable l_objTable = new DataTable();
             string l_sDDBStatus = GetControlValueContaining(m_ddbStatus) as string;
-            string l_sDDBNSFType = GetControlValContaining("ddbNSFType") as string;
+            string l_sDDBNSFType = GetControlValueContaining("ddbNSFType") as string;
             DBOperativeCollection l_cDBOperativeCollection = new DBOperativeCollection();
 
 
@@ -1309,8 +1308,8 @@ namespace Welririx.Billing
             INSFImportActivityDetailsCollection l_objNSFImportActivityDetailsCollection = CompList.GetByID(m_NSFIMPORTACTIVITIES) as INSFImportActivityDetailsCollection;
             if (l_objNSFImportActivityDetails != null)
             {
-                var ldtFromDate = Convert.ToDateTime(GetControlValContaining("ebReceivedDateFrom"));
-                var ldtToDate = Convert.ToDateTime(GetControlValContaining("ebReceivedDateTo"));
+                var ldtFromDate = Convert.ToDateTime(GetControlValueContaining("ebReceivedDateFrom"));
+                var ldtToDate = Convert.ToDateTime(GetControlValueContaining("ebReceivedDateTo"));
                 var liNSFActivity = Converter.CastToInt(GetControlValueContaining("ebNSFActivity"));
                 // Searching by account identifier and by employee ID at the same time is rejected
                 // as invalid criteria.

@@ -9,24 +9,15 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
-using Welririx.Data;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
-using Welririx.Core.Data.Filter;
 using Welririx.Core.Data.Paging;
-using Welririx.Core.Exchange;
-using Welririx.Core.Logging;
-using Welririx.Core.SQLBuilding;
-using Welririx.Core.ApplicationLogic;
-using Welririx.Core.AccessControl;
-using Welririx.Resources;
 
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Controls.ToDoList;
 using Welririx.UI.Web.Events;
 
-using Welririx.Billing.Payments.Business;
 
 #endregion U S I N G(s)
 

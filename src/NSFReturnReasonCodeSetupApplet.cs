@@ -431,7 +431,7 @@ namespace Welririx.Billing
                     }
 
                     // Check for default NSF Reason desc
-                    if (paymentReversalReasonType == PaymentReversalReasonType.NSF || paymentReversalReasonType == PaymentReversalReasonType.All)
+                    if (paymentReversalReasonType == PaymentReversalReasonType.NSF || paymentReversalReasonType == PaymentReversalReasonType.Both)
                     {
                         // Only NSF and All views can offer a default, so the lookup is skipped for
                         // Reversal and bCodeExists stays false.
@@ -546,7 +546,7 @@ namespace Welririx.Billing
             if (cbNSFType != null && cbNSFFee != null && chkExcep != null)
             {
                 // Unless all reason types are shown and the reason is not the default NSF code...Disable the NSFType control
-                if (!(p_ePaymentReversalReasonType == PaymentReversalReasonType.All && p_objPaymentReversalReason.IsNSFDefault == false))
+                if (!(p_ePaymentReversalReasonType == PaymentReversalReasonType.Both && p_objPaymentReversalReason.IsNSFDefault == false))
                 {
                     cbNSFType.Enabled = false;
                 }
