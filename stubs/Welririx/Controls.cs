@@ -305,9 +305,12 @@ namespace Welririx.UI.Web.Controls
 
         public Result Refresh(bool keepSelection) { return Result.Success; }
 
+        /// <summary>The grid keeps its own copy of the rows, filtered as the table's view is.</summary>
         public Result AddData(DataTable table)
         {
-            Data = table.DefaultView;
+            DataTable copy = table.Copy();
+            copy.DefaultView.RowFilter = table.DefaultView.RowFilter;
+            Data = copy.DefaultView;
             Pager = null;
             SelectedKeys.Clear(); DeletedKeys.Clear(); Backgrounds.Clear(); Foregrounds.Clear();
             return Result.Success;
@@ -316,6 +319,7 @@ namespace Welririx.UI.Web.Controls
         public Result AddData(DataTablePager pager, bool keepSelection, bool keepSort)
         {
             Result r = AddData(pager.DataTable);
+            Data = pager.DataTable.DefaultView;
             Pager = pager;
             return r;
         }
