@@ -132,7 +132,7 @@ namespace Welririx.Billing
         {
             if (PaymentBatch.BatchKey > 1)
             {
-                return Result.Success;
+                return PaymentBatch.Number == NullDefault.StringDefault ? PaymentBatch.LoadByKey() : Result.Success;
             }
             PaymentBatch.Number = "NSF" + NSFImportActivityKey;
             PaymentBatch.BatchDate = ServerApplication.GetDateToday();

@@ -61,8 +61,9 @@ namespace Welririx.Billing
             Payment objPayment = null;
             if (result.IsSuccess && NSFProcessException == NSFProcessException.None)
             {
-                result += objAccount.LoadByID();
-                if (!result.IsNoDataFound)
+                Result resAccount = objAccount.LoadByID();
+                result += resAccount;
+                if (!resAccount.IsNoDataFound)
                 {
                     PaymentCollection objPayments = new PaymentCollection { CurrentUser = CurrentUser };
                     DBOperativeCollection objConditions = new DBOperativeCollection();

@@ -39,6 +39,7 @@ namespace Welririx.Billing
             IsNSFDefault = IsNSFDefault && IsNSFType;
             PaymentReversalReason objExisting = new PaymentReversalReason { CurrentUser = CurrentUser, Code = Code };
             Result result = objExisting.LoadByKey();
+            result = result.IsSuccess ? Result.Success : result;
             if (result.IsSuccess && IsNSFDefault)
             {
                 PaymentReversalReason objDefault = new PaymentReversalReason { CurrentUser = CurrentUser };

@@ -63,6 +63,7 @@ namespace Welririx.Billing
         string Number { get; set; }
         DateTime BatchDate { get; set; }
         Result Add();
+        Result LoadByKey();
     }
 
     [EntityKey("BatchKey")]

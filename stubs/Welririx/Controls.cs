@@ -282,7 +282,7 @@ namespace Welririx.UI.Web.Controls
             get
             {
                 List<string> keys = SelectedKeys.Select(Converter.CastToString).ToList();
-                return VisibleRows.Where(r => keys.Contains(KeyOf(r))).Select(r => new GridRow(r, m_grid)).ToList();
+                return Data.Table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted && keys.Contains(KeyOf(r))).Select(r => new GridRow(r, m_grid)).ToList();
             }
         }
 
@@ -295,7 +295,7 @@ namespace Welririx.UI.Web.Controls
         {
             string k = Converter.CastToString(key);
             SelectedKeys.RemoveAll(x => Converter.CastToString(x) == k);
-            if (selected)
+            if (selected && VisibleRows.Any(r => KeyOf(r) == k))
             {
                 if (!m_grid.MultiSelect) SelectedKeys.Clear();
                 SelectedKeys.Add(k);
@@ -303,14 +303,18 @@ namespace Welririx.UI.Web.Controls
             return Result.Success;
         }
 
-        public Result Refresh(bool keepSelection) { return Result.Success; }
+        /// <summary>Shows the rows again, filtered as its table's view now is; hidden rows lose their selection.</summary>
+        public Result Refresh(bool keepSelection)
+        {
+            if (Data != Data.Table.DefaultView) Data.RowFilter = Data.Table.DefaultView.RowFilter;
+            SelectedKeys.RemoveAll(k => !VisibleRows.Any(r => KeyOf(r) == Converter.CastToString(k)));
+            return Result.Success;
+        }
 
-        /// <summary>The grid keeps its own copy of the rows, filtered as the table's view is.</summary>
+        /// <summary>The grid shows the table's rows through a view of its own, filtered as the table's view is.</summary>
         public Result AddData(DataTable table)
         {
-            DataTable copy = table.Copy();
-            copy.DefaultView.RowFilter = table.DefaultView.RowFilter;
-            Data = copy.DefaultView;
+            Data = new DataView(table, table.DefaultView.RowFilter, table.DefaultView.Sort, DataViewRowState.CurrentRows);
             Pager = null;
             SelectedKeys.Clear(); DeletedKeys.Clear(); Backgrounds.Clear(); Foregrounds.Clear();
             return Result.Success;

@@ -509,7 +509,8 @@ namespace Welririx.Shell
                 bool selected = g.State.SelectedKeys.Any(k => Converter.CastToString(k) == key);
                 sb.AppendLine(pad + (selected ? "  *  " : "     ") + key + " | " + string.Join(" | ", cols.Select(x =>
                 {
-                    string cell = Converter.CastToString(GridState.CellValue(row, x.ID, g)), colour = "";
+                    object value = GridState.CellValue(row, x.ID, g);
+                    string cell = value is DateTime && (DateTime)value == NullDefault.DateTimeDefault ? "" : Converter.CastToString(value), colour = "";
                     System.Drawing.Color color;
                     if (g.State.Backgrounds.TryGetValue(key + "/" + x.ID, out color)) colour += " bg " + Hex(color);
                     if (g.State.Foregrounds.TryGetValue(key + "/" + x.ID, out color)) colour += " fg " + Hex(color);
