@@ -511,7 +511,7 @@ namespace Welririx.Billing
             // flag and an excluded activity key.
             string FromFirstPart = @"SELECT DISTINCT A.NSFIMPORTACTIVITYKEY FROM BILLING.NSFIMPORTACTIVITYDETAILS A WHERE A.RESOLVEDFLAG={0} AND A.REVIEWEDFLAG={1} AND A.NSFIMPORTACTIVITYKEY <> {2}";
             
-            oNSDLogicalOperator.Add(new IDOperativeByCommonID("Billing", "NSFImportActivity.NSFImportActivityKey", ComparisonOperator.NotInSubSelect, new IDOpFreeForm(FromFirstPart, new Object [] {"N","N", 1})));
+            oNSDLogicalOperator.Add(new IDOperativeByCommonID("Billing", "NSFImportActivity.NSFImportActivityKey", ComparisonOperator.InSubSelect, new IDOpFreeForm(FromFirstPart, new Object [] {"N","N", 1})));
                        
 
             if (oResult.IsSuccess)

@@ -11,7 +11,7 @@ namespace Welririx.ShellHost
         {
             Database.EnsureSchema();
             Desktop desktop = new Desktop { Out = Console.Out };
-            Console.WriteLine("Welririx shell: open, set, select, unselect, fire, delete, page, action, show, quit");
+            Console.WriteLine("Welririx shell: open, close, set, select, unselect, fire, delete, page, action, show, quit");
             string line;
             while ((line = Console.ReadLine()) != null)
             {

@@ -163,7 +163,7 @@ namespace Welririx.Shell
         internal Result SetValue(VisualApplet applet, Control c, object value)
         {
             IValueControl v = c as IValueControl;
-            if (v == null) return new Result(applet, 1, ResultSeverity.Error, "No input control to set.");
+            if (v == null) return Result.Success;
             v.Value = value;
             RadioButton rb = c as RadioButton;
             if (rb != null && rb.Checked)
@@ -394,6 +394,7 @@ namespace Welririx.Shell
             {
                 case "quit": case "exit": return false;
                 case "open": r = Open(w[1], rest); break;
+                case "close": r = applet == null ? r : Close(applet, null); break;
                 case "show": Print(Show()); break;
                 case "set":
                     {
