@@ -2,7 +2,6 @@
 <%@ Register TagPrefix="wx" Namespace="Welririx.UI.Web.Controls" Assembly="Welririx" %>
 <wx:GroupArea ID="gaSearch" runat="server" Title="Return reasons">
   <wx:EditBox ID="SearchEdit_ebCode" runat="server" SearchField="PaymentReversalReason.Code" />
-  <wx:EditBox ID="SearchEdit_ebDescription" runat="server" SearchField="PaymentReversalReason.Description" />
   <wx:CheckBox ID="SearchCheck_ckEffectiveOnly" runat="server" Text="Effective only" />
 </wx:GroupArea>
 <wx:Grid ID="gdReturnReasonCode" runat="server" Collection="Welririx.Billing.PaymentReversalReasonCollection" KeyColumn="gcCode" MultiSelect="false" OnDelete="OnClickDeleteReturnReasonCode" OnDoubleClickRuleId="OnSearchSelect">
