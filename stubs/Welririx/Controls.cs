@@ -56,7 +56,7 @@ namespace Welririx.UI.Web.Controls
                 if (TextFormat != TextFormats.Date) return Text;
                 return Text.Trim() == "" ? null : Converter.ChangeType(Text, typeof(DateTime));
             }
-            set { Text = value is DateTime ? Converter.CastToString(value) : Converter.CastToString(value); }
+            set { Text = Converter.CastToString(value); }
         }
     }
 
