@@ -171,12 +171,18 @@ namespace Welririx.Core.DataOutput
         public Result InitView(string p_sPath)
         {
             Result result = OpenModalWindow(PagePath + "/DirectoryFolderPathSearch.ascx", 500, 400, "Select Folder");
-            string path = System.Text.RegularExpressions.Regex.Replace(p_sPath, "^[A-Za-z]:", "").Replace('\\', '/');
+            string path = LocalPath(p_sPath);
             System.Data.DataTable table = new System.Data.DataTable();
             table.Columns.Add("gcPath");
             if (Directory.Exists(path))
                 foreach (string dir in Directory.GetDirectories(path).OrderBy(d => d)) table.Rows.Add(dir);
             return result + ((Grid)FindControl("gdFolders")).AddData(table);
+        }
+
+        /// <summary>A Windows path as this machine names it: no drive letter, '/' between folders.</summary>
+        internal static string LocalPath(string p_sPath)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(p_sPath, "^[A-Za-z]:", "").Replace('\\', '/');
         }
 
         public Result OnSelect()
@@ -198,7 +204,7 @@ namespace Welririx.Core.DataInput
         {
             Result result = OpenModalWindow(PagePath + "/DirectoryFileSearch.ascx", 500, 400, "Select File");
             m_folder = p_sPath.TrimEnd('\\', '/');
-            string path = System.Text.RegularExpressions.Regex.Replace(m_folder, "^[A-Za-z]:", "").Replace('\\', '/');
+            string path = Welririx.Core.DataOutput.DirectoryFolderPathSearchApplet.LocalPath(m_folder);
             System.Data.DataTable table = new System.Data.DataTable();
             table.Columns.Add("gcFileName");
             if (Directory.Exists(path))

@@ -404,7 +404,7 @@ namespace Welririx.Shell
                         r = SetValue(applet, c, value);
                         if (v.Binding != null) { string path; object comp = Component(applet, v, out path); if (comp != null) WritePath(comp, path, v.Value); }
                         CheckBox cb = c as CheckBox;
-                        string ev = cb != null && (cb.Checked ? cb.OnCheck : cb.OnUncheck) != null ? (cb.Checked ? cb.OnCheck : cb.OnUncheck) : v.Event;
+                        string ev = (cb != null ? (cb.Checked ? cb.OnCheck : cb.OnUncheck) : null) ?? v.Event;
                         if (ev != null && (!(c is RadioButton) || ((RadioButton)c).Checked)) r = Fire(w[1], ev);
                         break;
                     }
