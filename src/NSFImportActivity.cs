@@ -33,8 +33,9 @@ namespace Welririx.Billing
 
         /// <summary>
         /// Reads NSFFilePath + NSFFileName in the layout of template NSFTemplate, saves the activity
-        /// and one detail per payment record, and resolves what it can. Unresolved payments give a
-        /// Warning; a file dated before the current setup fails with PriorToCurrentSetupDate.
+        /// and one detail per payment record, and resolves what it can. A missing header record or
+        /// unresolved payments give a Warning; a file dated before the current setup fails with
+        /// PriorToCurrentSetupDate.
         /// </summary>
         public Result ProcessNSFImportActivity(bool p_bIsRerun)
         {
@@ -60,6 +61,7 @@ namespace Welririx.Billing
             {
                 Status = NSFImportActivityStatus.FileHeaderRecordMissing;
                 ExceptionDescription = "The file has no header record.";
+                result += new Result(this, (long)Status, ResultSeverity.Warning, ExceptionDescription);
             }
             else
             {

@@ -59,7 +59,7 @@ namespace Welririx.Billing
             Result result = ResolveReturnCode(p_objActivity);
             IAccount objAccount = new Account { CurrentUser = CurrentUser, Number = AccountIdentifier };
             Payment objPayment = null;
-            if (result.IsSuccess && NSFProcessException == NSFProcessException.None)
+            if (result.IsSuccess && NSFProcessException == NSFProcessException.NoException)
             {
                 Result resAccount = objAccount.LoadByID();
                 result += resAccount;
@@ -72,7 +72,7 @@ namespace Welririx.Billing
                     objConditions.Add(new IDOperativeByCommonID("Billing", "Payment.IsReversed", ComparisonOperator.Equal, "N"));
                     result += objPayments.Load(objConditions);
                     objPayment = result.IsSuccess && objPayments.Count > 0 ? objPayments[0] : null;
-                    SetException(objPayment == null ? NSFProcessException.PaymentNotFound : NSFProcessException.None,
+                    SetException(objPayment == null ? NSFProcessException.PaymentNotFound : NSFProcessException.NoException,
                         "No payment with trace number " + TraceNumber + " on account " + AccountIdentifier + ".");
                 }
                 else
@@ -109,7 +109,7 @@ namespace Welririx.Billing
         {
             PaymentReversalReason objReason = new PaymentReversalReason { CurrentUser = CurrentUser, Code = ReturnReasonCode };
             Result result = objReason.LoadByKey();
-            SetException(NSFProcessException.None, "");
+            SetException(NSFProcessException.NoException, "");
             if (!result.IsSuccess || objReason.IsLoaded)
             {
                 return result;
@@ -138,7 +138,7 @@ namespace Welririx.Billing
         void SetException(NSFProcessException p_eException, string p_sDescription)
         {
             NSFProcessException = p_eException;
-            ExceptionDescription = p_eException == NSFProcessException.None ? "" : p_sDescription;
+            ExceptionDescription = p_eException == NSFProcessException.NoException ? "" : p_sDescription;
         }
     }
 
@@ -189,7 +189,7 @@ namespace Welririx.Billing
                     d.ReviewDate == NullDefault.DateTimeDefault ? (object)DBNull.Value : d.ReviewDate,
                     d.PaymentBatch.Number, d.TraceNumber, d.AccountIdentifier, d.Notes, Flag(d.IsCasheringBased), d.CheckNumber,
                     Flag(d.IsNSFCreated), Flag(d.IsReversed), Flag(d.IsReviewed), d.ReturnReasonCode,
-                    d.NSFProcessException == NSFProcessException.None ? (object)DBNull.Value : d.NSFProcessException.ToString(),
+                    d.NSFProcessException == NSFProcessException.NoException ? (object)DBNull.Value : d.NSFProcessException.ToString(),
                     d.Employee.EmployeeID, d.NSFImportActivity.PaymentType == NSFPaymentType.None ? (object)DBNull.Value : d.NSFImportActivity.PaymentType.ToString(),
                     "", Flag(d.IsRerun), d.ExceptionDescription, Flag(d.IsResolved), d.DataRow);
             }

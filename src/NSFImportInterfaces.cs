@@ -25,7 +25,7 @@ namespace Welririx.Billing
     /// </summary>
     public enum NSFProcessException
     {
-        None = 0,
+        NoException = 0,
         PaymentNotFound = 1,
         AccountNotFound = 2,
         ReturnCodeNotFound = 3,

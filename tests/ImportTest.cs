@@ -96,12 +96,17 @@ namespace Welririx.Billing.Tests
         [Fact]
         public void RerunResolvesFoundPaymentAndCountsTheRest()
         {
-            RunReturns("fire tabResolved", "fire tabUnresolved");
+            RunReturns();
             Sql("INSERT INTO BILLING.PAYMENT (ACCOUNTKEY, TRACENUMBER, AMOUNT) VALUES (4, 'T3', 75)");
-            string output = Run("fire lblTotalSelectAll_Unresolved", "fire btnReRun", "fire tabResolved", "show");
+            Desktop.Applets.Clear();
+            string output = Run("open NSFCreateImportApplet 2", "fire tabUnresolved", "fire lblTotalSelectAll_Unresolved", "fire btnReRun", "fire tabResolved", "fire tabExceptions", "show");
             Assert.Contains("MESSAGE Warning: 1 payment(s) could not be resolved.", output);
             Assert.Contains("Grid gdResolvedFileDetails (3 rows)", output);
+            Assert.Contains("| No Exception |", output);
             Assert.Contains("Grid gdUnresolvedFileDetails (1 rows)", output);
+            Assert.Contains("| Return Code Not Found |", output);
+            Assert.Contains("Grid gdExceptionsFileDetails (0 rows)", output);
+            Assert.DoesNotContain("RESULT", output);
             Assert.Equal("YY", Sql("SELECT RESOLVEDFLAG || RERUNFLAG FROM BILLING.NSFIMPORTACTIVITYDETAILS WHERE NSFIMPORTACTIVITYDETAILSKEY = 4"));
         }
 
@@ -128,7 +133,7 @@ namespace Welririx.Billing.Tests
         {
             RunReturns();
             Desktop.Applets.Clear();
-            string shown = Run("open NSFCreateImportApplet 2", "fire tabResolved", "show");
+            string shown = Run("open NSFCreateImportApplet 2", "show");
             Assert.Contains("\"NSF Import Details\"", shown);
             Assert.Contains("uccTabPan (hidden)", shown);
             Assert.Contains("btnRUN (hidden)", shown);

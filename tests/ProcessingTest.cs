@@ -16,8 +16,8 @@ namespace Welririx.Billing.Tests
 
         [Theory]
         [InlineData(false, false, "R77", NSFProcessException.ReturnCodeNotFound)]
-        [InlineData(true, false, "R77", NSFProcessException.None)]
-        [InlineData(false, true, "R01", NSFProcessException.None)]
+        [InlineData(true, false, "R77", NSFProcessException.NoException)]
+        [InlineData(false, true, "R01", NSFProcessException.NoException)]
         public void UnknownReturnCodeIsAddedReplacedByDefaultOrLeftUnresolved(bool add, bool useDefault, string code, NSFProcessException exception)
         {
             Process(WriteFile("r77.txt", "H,2026-12-10,CheckPayment;D,1001,T1,100.00,2026-12-01,R77,501"), add, useDefault);
@@ -31,6 +31,7 @@ namespace Welririx.Billing.Tests
         {
             NSFImportActivity activity = Process(WriteFile("nohead.txt", "D,1001,T1,100.00,2026-12-01,R01,501"));
             Assert.Equal(ResultSeverity.Warning, LastResult.Severity);
+            Assert.Equal("The file has no header record.", LastResult.Description);
             Assert.Equal(NSFImportActivityStatus.FileHeaderRecordMissing, activity.Status);
             Assert.Equal((int)NSFProcessException.FileHeaderRecordMissing, Sql("SELECT NSFPROCESSEXCEPTION FROM BILLING.NSFIMPORTACTIVITYDETAILS WHERE NSFIMPORTACTIVITYDETAILSKEY = 2"));
             Assert.Equal("N", Sql("SELECT REVERSEDFLAG FROM BILLING.PAYMENT WHERE TRACENUMBER = 'T1'"));

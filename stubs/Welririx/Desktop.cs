@@ -27,6 +27,8 @@ namespace Welririx.Shell
         public readonly Dictionary<VisualApplet, MenuCommandCollection> ToDoCommands = new Dictionary<VisualApplet, MenuCommandCollection>();
         public TextWriter Out = TextWriter.Null;
         long m_created;
+        /// <summary>Tab strips built in a step; a browser shows each one's first tab when it appears.</summary>
+        readonly List<Tuple<VisualApplet, TabStrip>> m_newStrips = new List<Tuple<VisualApplet, TabStrip>>();
 
         public VisualApplet Active { get { return Applets.LastOrDefault(); } }
 
@@ -96,6 +98,7 @@ namespace Welririx.Shell
                 Result r = LoadInto(applet, ucc, ucc.ID, ucc.Src);
                 if (r.HasFailed) throw new InvalidOperationException(r.Description);
             }
+            m_newStrips.AddRange(all.OfType<TabStrip>().Select(s => Tuple.Create(applet, s)));
             return root;
         }
 
@@ -262,7 +265,21 @@ namespace Welririx.Shell
             catch (ResultException ex) { r = ex.Result; }
             if (applet.View != null) Sync(applet, before);
             if (r != null && r.HasFailed) Print("RESULT " + r);
+            ShowFirstTabs(applet);
             return r ?? Result.Success;
+        }
+
+        /// <summary>Each tab strip the step brought on screen shows its first tab, as by a click.</summary>
+        void ShowFirstTabs(VisualApplet applet)
+        {
+            List<Tuple<VisualApplet, TabStrip>> strips = m_newStrips.Where(x => x.Item1 == applet).ToList();
+            m_newStrips.RemoveAll(strips.Contains);
+            List<Control> onScreen = Controls(applet).ToList();
+            foreach (TabStrip strip in strips.Select(x => x.Item2).Where(x => onScreen.Contains(x) && x.Visible))
+            {
+                Tab first = strip.Controls.OfType<Tab>().FirstOrDefault(t => t.Visible);
+                if (first != null) Raise(applet, first, first.Event, first.Key);
+            }
         }
 
         void PostValues(VisualApplet applet)
@@ -326,6 +343,7 @@ namespace Welririx.Shell
             Print("OPEN " + t.Name + (applet.ViewTitle != null ? " \"" + applet.ViewTitle + "\"" : ""));
             if (applet is IToDoList) r += OpenToDoList(applet);
             else r += Step(applet, applet.RunInitialLoad);
+            if (applet.View == null) Applets.Remove(applet);
             return r;
         }
 
@@ -367,9 +385,14 @@ namespace Welririx.Shell
             if (applet == null) return new Result(this, 96, ResultSeverity.Error, "No applet open.");
             Control c = Resolve(applet, controlName);
             if (c == null) return new Result(this, 95, ResultSeverity.Error, "No control " + controlName);
+            if (method == null) return new Result(this, 94, ResultSeverity.Error, controlName + " raises no event.");
+            return Raise(applet, c, method, args);
+        }
+
+        Result Raise(VisualApplet applet, Control c, string method, params object[] args)
+        {
             PostValues(applet);
             applet.VContext.SourceID = applet.GetDecoratedName(c);
-            if (method == null) return new Result(this, 94, ResultSeverity.Error, controlName + " raises no event.");
             return Step(applet, () => Invoke(applet, method, args));
         }
 
@@ -390,6 +413,8 @@ namespace Welririx.Shell
             VisualApplet applet = Active;
             Control c = applet != null && w.Count > 1 ? Resolve(applet, w[1]) : null;
             Result r = Result.Success;
+            string refusal = Refusal(applet, cmd, w, c);
+            if (refusal != null) { Print("RESULT " + new Result(this, 95, ResultSeverity.Error, refusal)); return true; }
             switch (cmd)
             {
                 case "quit": case "exit": return false;
@@ -398,7 +423,6 @@ namespace Welririx.Shell
                 case "show": Print(Show()); break;
                 case "set":
                     {
-                        if (c == null) { r = new Result(this, 95, ResultSeverity.Error, "No control " + w[1]); break; }
                         string value = string.Join(" ", w.Skip(2));
                         IValueControl v = (IValueControl)c;
                         r = SetValue(applet, c, value);
@@ -445,6 +469,34 @@ namespace Welririx.Shell
             }
             if (r.HasFailed && cmd != "fire" && cmd != "set" && cmd != "delete" && cmd != "action") Print("RESULT " + r);
             return true;
+        }
+
+        /// <summary>
+        /// Why a command can't reach what it names on the active screen: a control, grid column,
+        /// row key or action that isn't there, or a control the user can't use (hidden, disabled).
+        /// </summary>
+        string Refusal(VisualApplet applet, string cmd, List<string> w, Control c)
+        {
+            string[] named = { "set", "select", "unselect", "delete", "fire", "page" };
+            if (cmd == "action" && (applet == null || !ToDoCommands.ContainsKey(applet) || !ToDoCommands[applet].Any(x => x.Text == string.Join(" ", w.Skip(1)) || x.Method == string.Join(" ", w.Skip(1)))))
+                return "No action " + string.Join(" ", w.Skip(1)) + " on the active screen.";
+            if (!named.Contains(cmd)) return null;
+            if (applet == null) return "No applet open.";
+            if (c == null) return "No control " + (w.Count > 1 ? w[1] : "named") + " on " + applet.GetType().Name + ".";
+            if (!c.Visible) return w[1] + " is hidden.";
+            System.Web.UI.WebControls.WebControl web = c as System.Web.UI.WebControls.WebControl;
+            if (web != null && !web.Enabled) return w[1] + " is disabled.";
+            Grid g = c as Grid;
+            if (g == null && cmd != "set" && cmd != "fire") return w[1] + " is not a grid.";
+            if (cmd == "set" && !(c is IValueControl)) return w[1] + " takes no value.";
+            if (cmd == "fire" && g == null && (c is Tab ? ((Tab)c).Event : ReadPath(c, "Event") as string) == null) return w[1] + " raises no event.";
+            int page;
+            if (cmd == "page") return g.State.Pager == null || w.Count < 3 || !int.TryParse(w[2], out page) ? "No such page of " + w[1] + "." : null;
+            if (g == null) return null;
+            if (cmd == "fire" && (w.Count < 4 || g.Columns[w[2]] == null)) return "No column " + (w.Count > 2 ? w[2] : "named") + " in " + w[1] + ".";
+            if (cmd == "fire" && g.Columns[w[2]].Event == null) return w[1] + " " + w[2] + " raises no event.";
+            string missing = w.Skip(cmd == "fire" ? 3 : 2).FirstOrDefault(k => !g.State.VisibleRows.Any(x => g.State.KeyOf(x) == k));
+            return missing != null ? "No row " + missing + " in " + w[1] + "." : null;
         }
 
         // ---- Show --------------------------------------------------------------------------
