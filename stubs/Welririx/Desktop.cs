@@ -273,6 +273,7 @@ namespace Welririx.Shell
         void ShowFirstTabs(VisualApplet applet)
         {
             List<Tuple<VisualApplet, TabStrip>> strips = m_newStrips.Where(x => x.Item1 == applet).ToList();
+            if (strips.Count == 0) return;
             m_newStrips.RemoveAll(strips.Contains);
             List<Control> onScreen = Controls(applet).ToList();
             foreach (TabStrip strip in strips.Select(x => x.Item2).Where(x => onScreen.Contains(x) && x.Visible))
@@ -478,8 +479,9 @@ namespace Welririx.Shell
         string Refusal(VisualApplet applet, string cmd, List<string> w, Control c)
         {
             string[] named = { "set", "select", "unselect", "delete", "fire", "page" };
-            if (cmd == "action" && (applet == null || !ToDoCommands.ContainsKey(applet) || !ToDoCommands[applet].Any(x => x.Text == string.Join(" ", w.Skip(1)) || x.Method == string.Join(" ", w.Skip(1)))))
-                return "No action " + string.Join(" ", w.Skip(1)) + " on the active screen.";
+            string action = string.Join(" ", w.Skip(1));
+            if (cmd == "action" && (applet == null || !ToDoCommands.ContainsKey(applet) || !ToDoCommands[applet].Any(x => x.Text == action || x.Method == action)))
+                return "No action " + action + " on the active screen.";
             if (!named.Contains(cmd)) return null;
             if (applet == null) return "No applet open.";
             if (c == null) return "No control " + (w.Count > 1 ? w[1] : "named") + " on " + applet.GetType().Name + ".";
