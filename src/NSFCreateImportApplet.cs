@@ -505,11 +505,10 @@ namespace Welririx.Billing
     public Result OnCloseImportFolderPathPop(params object[] p_objFolderInfo)
     {
       Result resReturnResult = Result.Success;
-      if (p_objFolderInfo != null && p_objFolderInfo.Length > NullDefault.IntDefault)
+      if (p_objFolderInfo != null && p_objFolderInfo.Length > NullDefault.IntDefault && Converter.CastToString(p_objFolderInfo[0]).Length > 0)
       {
         string sDirectoryPath = Converter.CastToString(p_objFolderInfo[0]);
-        // A trailing separator is added when missing, so a file name can be appended directly. An
-        // empty path makes the Substring call throw.
+        // A trailing separator is added when missing, so a file name can be appended directly.
         string sCheckForSpritCharacter = sDirectoryPath.Substring(sDirectoryPath.Length - 1);
         if (sCheckForSpritCharacter != @"\" && sCheckForSpritCharacter != "/")
         {
@@ -1533,9 +1532,7 @@ namespace Welririx.Billing
       {
         resReturnResult += objPayment.Clear(); //Reste
         objPayment.PaymentKey = p_objNSFImportActivityDetails.PaymentIdentifier;
-        // The assignment replaces the accumulated result, so a failed Clear above is dropped. Only
-        // the payment load result carries forward.
-        resReturnResult = objPayment.LoadByKey(); //Get Payment Details.
+        resReturnResult += objPayment.LoadByKey(); //Get Payment Details.
         sNSFPaymentWriterState = NullDefault.StringDefault;
         if (objPayment != null)
         {
@@ -1577,8 +1574,7 @@ namespace Welririx.Billing
     private string DescriptiveEnumString(string p_sEnumName)
     {
       // The result stays empty until an uppercase letter is found after index 0. A name with no
-      // inner capitals, such as "Batch", therefore returns the empty default, not the name itself.
-      // Callers compare against the Batch description with that in mind.
+      // inner capitals, such as "Batch", is returned unchanged.
       string sEnumString = NullDefault.StringDefault;
       string EnumNameUpper = p_sEnumName.ToUpper();
       int CurrentLtterCount = 0;
@@ -1601,7 +1597,7 @@ namespace Welririx.Billing
           }
         }
       }
-      return sEnumString;
+      return sEnumString != NullDefault.StringDefault ? sEnumString : p_sEnumName;
     }
 
     /// <summary>
@@ -1720,6 +1716,8 @@ namespace Welririx.Billing
           INSFImportActivityDetails objNSFImportActivityDetails = NewComponent("Welririx.Billing.NSFImportActivityDetails", CurrentUser) as INSFImportActivityDetails; //Get occurence of objNSFImportActivityDetails
           if (objNSFImportActivityDetails != null)
           {
+            // Counts the selected rows whose update failed, reported once as a total.
+            int iPaymentHasNotReviewed = NullDefault.IntDefault;
             for (int i = 0; i < p_gsNSFImportActivityDetailsGrid.SelectedRows.Count; i++) //Iterate NSFImportActivity Records
             {
               // The detail key is read from the first cell, so the key column must come first in
@@ -1728,9 +1726,6 @@ namespace Welririx.Billing
               resReturnResult += objNSFImportActivityDetails.LoadByKey(); // load the record for the key
               if (resReturnResult.IsSuccess)
               {
-                // The counter is set back to zero for each row. It can therefore only reach 1 and
-                // is reported once per failed row, not as a total.
-                int iPaymentHasNotReviewed = NullDefault.IntDefault;
                 objNSFImportActivityDetails.IsReviewed = true; //lare the payment as reviewed.
                 objNSFImportActivityDetails.ReviewDate = ServerApplication.GetDateNow().Date;//assign the conrresponding review date
                 resReturnResult += objNSFImportActivityDetails.Update(); //Update
@@ -1753,11 +1748,11 @@ namespace Welririx.Billing
                   // get reviewed.
                   resReturnResult = Result.Success;
                 }
-                if (resReturnResult.IsSuccess && iPaymentHasNotReviewed > 0) // retreive the counted variable said
-                {
-                  resReturnResult += DisplayMessage("PaymentsNotReviewed", CmdShowMessageBox.MessageBoxType.Warning, Converter.CastToString(iPaymentHasNotReviewed));//showing message
-                }
               }
+            }
+            if (resReturnResult.IsSuccess && iPaymentHasNotReviewed > 0) // retreive the counted variable said
+            {
+              resReturnResult += DisplayMessage("PaymentsNotReviewed", CmdShowMessageBox.MessageBoxType.Warning, Converter.CastToString(iPaymentHasNotReviewed));//showing message
             }
             if (resReturnResult.IsSuccess)
             {

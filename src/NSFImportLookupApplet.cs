@@ -144,9 +144,8 @@ namespace Welririx.Billing
             Result l_objresult = Result.Success;
             l_objresult += base.SetDefaultValues();
             INSFImportActivityDetails objNSFImportActivityDetails = NewComponent(m_NSFIMPORTACTIVITYDETAILSMoniker, CurrentUser) as INSFImportActivityDetails;
-            // The details component is added only when its Notes value is not null.
             // GetIndividualPaymentsDetails reads its search fields from this component.
-            if (objNSFImportActivityDetails.Notes != null)
+            if (objNSFImportActivityDetails != null)
             {
                 this.CompList.Add(objNSFImportActivityDetails, m_NSFIMPORTACTIVITY);
             }
@@ -582,11 +581,11 @@ namespace Welririx.Billing
         public Result OnCloseImportFolderPathPop(params object[] p_objFolderInfo)
         {
             Result l_objresult = Result.Success;
-            if (p_objFolderInfo != null && p_objFolderInfo.Length > NullDefault.IntDefault)
+            if (p_objFolderInfo != null && p_objFolderInfo.Length > NullDefault.IntDefault && Converter.CastToString(p_objFolderInfo[0]).Length > 0)
             {
                 string l_sFolderPath = Converter.CastToString(p_objFolderInfo[0]);
                 // A trailing separator is made sure of, so the file path is always stored as a
-                // folder prefix. An empty folder string would make Substring throw here.
+                // folder prefix.
                 string sCompare = l_sFolderPath.Substring(l_sFolderPath.Length - 1);
                 if (sCompare != @"\" && sCompare != @"/")
                 {
@@ -1363,14 +1362,12 @@ namespace Welririx.Billing
                     double ldToAmount = NullDefault.DoubleDefault;
                     ldFromAmount = Converter.CastToDouble(GetControlValueContaining("ebPayAmountFrom"));
                     ldToAmount = Converter.CastToDouble(GetControlValueContaining("ebPayAmountTo"));
-                    // The lower amount bound is exclusive (GreaterThan) while the upper bound is
-                    // inclusive. An amount equal to the "from" value is therefore left out of the
-                    // results.
+                    // Both amount bounds are inclusive, as the date bounds are.
                     if (ldFromAmount != NullDefault.DoubleDefault)
                     {
                         l_cDBOperativeCollection.Add(
                         new IDOperativeByCommonID("Billing", "NSFImportActivityDetails.Amount"
-                                                                               , ComparisonOperator.GreaterThan, ldFromAmount));
+                                                                               , ComparisonOperator.GreaterThanEquals, ldFromAmount));
                     }
                     if (ldToAmount != NullDefault.DoubleDefault)
                     {
@@ -1671,7 +1668,7 @@ namespace Welririx.Billing
             // goes in before every character after the first that is unchanged by ToUpper:
             // capitals, and also digits and punctuation. For example "FileHeaderRecordMissing"
             // becomes "File Header Record Missing". A name with no such character, or of length 0
-            // or 1, returns NullDefault.StringDefault rather than the input.
+            // or 1, is returned unchanged.
             string l_sUpperCaseEnumName = p_sEnumName.ToUpper();
             int i = 0;
             for (int j = 1; j < p_sEnumName.Length; j++)
@@ -1694,7 +1691,7 @@ namespace Welririx.Billing
                     }
                 }
             }
-            return l_sEnumDescriptiveName;
+            return l_sEnumDescriptiveName != NullDefault.StringDefault ? l_sEnumDescriptiveName : p_sEnumName;
         }
         /// <summary>
         /// This method will update the datatable bound to grid with the updated value.
@@ -1773,9 +1770,7 @@ namespace Welririx.Billing
             {
                 l_objresult += l_objPayment.Clear();
                 l_objPayment.PaymentKey = p_objNSFImportActivityDetails.PaymentIdentifier; ;
-                // This line assigns rather than adds, so the Clear result above is discarded and
-                // the method reports only the last row's load result.
-                l_objresult = l_objPayment.LoadByKey();
+                l_objresult += l_objPayment.LoadByKey();
                 string l_sPaymentWriter = NullDefault.StringDefault;
                 if (l_objPayment != null)
                 {
@@ -1885,6 +1880,9 @@ namespace Welririx.Billing
                     INSFImportActivityDetails l_objNSFImportActivityDetails = NewComponent(m_NSFIMPORTACTIVITYDETAILSMoniker, CurrentUser) as INSFImportActivityDetails;
                     if (l_objNSFImportActivityDetails != null)
                     {
+                        // When a row fails to update, the failure is counted and the result is
+                        // reset to success, so the loop moves on; one warning gives the total.
+                        int l_iNSFActivityDetailsReReviewedCount = NullDefault.IntDefault;
                         for (int i = 0; i < p_gsNSFImportActivityDetailsGrid.SelectedRows.Count; i++)
                         {
                             // Cell 0 of the selected row is read as the activity-details key, so
@@ -1894,11 +1892,6 @@ namespace Welririx.Billing
                             l_objresult += l_objNSFImportActivityDetails.LoadByKey();
                             if (l_objresult.IsSuccess)
                             {
-                                // This counter is recreated for each selected row, so it can be at
-                                // most 1. When a row fails to update, the failure is counted and
-                                // the result is reset to success, so a warning is shown and the
-                                // loop moves on to the next row.
-                                int l_iNSFActivityDetailsReReviewedCount = NullDefault.IntDefault;
                                 l_objNSFImportActivityDetails.IsReviewed = true;
                                 l_objNSFImportActivityDetails.ReviewDate = ServerApplication.GetDateNow().Date;
                                 l_objresult += l_objNSFImportActivityDetails.Update();
@@ -1924,13 +1917,13 @@ namespace Welririx.Billing
                                     l_iNSFActivityDetailsReReviewedCount += 1;
                                     l_objresult = Result.Success;
                                 }
-                                if (l_objresult.IsSuccess && l_iNSFActivityDetailsReReviewedCount > 0)
-                                {
-                                    l_objresult += DisplayMessage("PaymentsNotReviewed", CmdShowMessageBox.MessageBoxType.Warning, Converter.CastToString(l_iNSFActivityDetailsReReviewedCount));
-                                }
                             }
 
 
+                        }
+                        if (l_objresult.IsSuccess && l_iNSFActivityDetailsReReviewedCount > 0)
+                        {
+                            l_objresult += DisplayMessage("PaymentsNotReviewed", CmdShowMessageBox.MessageBoxType.Warning, Converter.CastToString(l_iNSFActivityDetailsReReviewedCount));
                         }
                         if (l_objresult.IsSuccess)
                         {

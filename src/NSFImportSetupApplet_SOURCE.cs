@@ -239,14 +239,12 @@ namespace Welririx.Billing
         {
             Result result = Result.Success;
 
-            // The folder browser may close with no arguments; in that case the text box is left
-            // unchanged.
-            if (p_objFolderInfo != null && p_objFolderInfo.Length > NullDefault.IntDefault)
+            // The folder browser may close with no arguments or an empty folder; in that case the
+            // text box is left unchanged.
+            if (p_objFolderInfo != null && p_objFolderInfo.Length > NullDefault.IntDefault && Converter.CastToString(p_objFolderInfo[0]).Length > 0)
             {
                 string strFolderName = Converter.CastToString(p_objFolderInfo[0]);
 
-                // An empty folder name would make Substring throw here, because the start index
-                // becomes -1.
                 string strLastChar = strFolderName.Substring(strFolderName.Length - 1);
 
                 // A trailing "\" is appended unless the path already ends in "\" or "/". For

@@ -51,8 +51,8 @@ namespace Welririx.Billing
 
         
         /// <summary>
-        /// Set only by InitializeToDoListGrid; LoadNSFImportGrid checks it for null before binding
-        /// the child rows.
+        /// Set only by InitializeToDoListGrid; a reload on a postback binds the child rows to the
+        /// grid of the state it found by ID.
         /// </summary>
         private Grid grdNSFImportActivityList;
 
@@ -319,8 +319,8 @@ namespace Welririx.Billing
                 childTable = new DataTable();
                 DataSetPager loDataSetPager;
                 oResult += LoadNSFImportActivity(out loDataSetPager);
-                // Reads Tables[0] before checking the load result, so a failed load that leaves
-                // the pager null throws here.
+                // A failed load leaves the pager null, so its result is returned as it is.
+                if (oResult.HasFailed) return oResult;
                 DataTablePager NSFImportActivityTablePager = loDataSetPager.Tables[0];
 
                 CreateColumnsForParentAndChildTable(ref NSFImportActivityTablePager, ref childTable);
@@ -475,10 +475,10 @@ namespace Welririx.Billing
             // Marks the pager clean after its data is handed to the grid state.
             datatablePager.SetClean();
 
-            if (grdNSFImportActivityList != null)
+            if (gstate.Grid != null)
             {
-                grdNSFImportActivityList.SubDataSource = childtable;
-                grdNSFImportActivityList.State.Refresh(true);
+                gstate.Grid.SubDataSource = childtable;
+                gstate.Refresh(true);
             }
             return oResult;
         }// LoadNSFImportGrid method
@@ -586,8 +586,8 @@ namespace Welririx.Billing
             p_dtNSFImportActivityDetailsTable.Columns.Add("gcImportAcitvityKey", typeof(System.Int32));
             p_dtNSFImportActivityDetailsTable.Columns.Add(new DataColumn("gcImportAcitvityDetailsKey", typeof(System.Int32)));
             p_dtNSFImportActivityDetailsTable.Columns.Add(new DataColumn("gcPaymentBatchIdentifier", typeof(System.String)));
-            p_dtNSFImportActivityDetailsTable.Columns.Add(new DataColumn("gcPaymentIdentifier", typeof(System.Decimal)));
-            p_dtNSFImportActivityDetailsTable.Columns.Add(new DataColumn("gcAmount", typeof(System.String)));
+            p_dtNSFImportActivityDetailsTable.Columns.Add(new DataColumn("gcPaymentIdentifier", typeof(System.String)));
+            p_dtNSFImportActivityDetailsTable.Columns.Add(new DataColumn("gcAmount", typeof(System.Decimal)));
             p_dtNSFImportActivityDetailsTable.Columns.Add(new DataColumn("gcAccountIdentifier", typeof(System.String)));
             p_dtNSFImportActivityDetailsTable.Columns.Add(new DataColumn("gcDateOfTransaction", typeof(System.DateTime)));
             p_dtNSFImportActivityDetailsTable.Columns.Add(new DataColumn("gcIsCashering", typeof(System.String)));
@@ -622,6 +622,7 @@ namespace Welririx.Billing
                     childTable = new DataTable();
                     DataSetPager loDataSetPager;
                     oResult += LoadNSFImportActivity(out loDataSetPager);
+                    if (oResult.HasFailed) return oResult;
                     DataTablePager NSFImportActivityTablePager = loDataSetPager.Tables[0];
                        
                     CreateColumnsForParentAndChildTable(ref NSFImportActivityTablePager, ref childTable);

@@ -238,9 +238,7 @@ namespace Welririx.Billing
 
             if (objNSFImportActivityDetails != null)
             {
-                // The Result returned by LoadByKey is not added in, so a failed load still fills
-                // the editor with whatever Notes currently holds.
-                objNSFImportActivityDetails.LoadByKey();
+                result += objNSFImportActivityDetails.LoadByKey();
             }
             else
             {

@@ -266,10 +266,8 @@ namespace Welririx.Billing
                             // check whether the code is already exists
                             result += ValidateReturnReasonCode(objPaymentReversalReason.Code, out bCodeExists);
 
-                            if (!bCodeExists)
+                            if (result.IsSuccess && !bCodeExists)
                             {
-                                // Result is not checked before the add, so an add is attempted
-                                // even after a failed lookup.
                                 result += objPaymentReversalReason.AddOrUpdateNSFCode();
 
                                 if (result.IsSuccess)
@@ -277,7 +275,7 @@ namespace Welririx.Billing
                                     result += this.CloseModalView();
                                 }
                             }
-                            else
+                            else if (bCodeExists)
                             {
                                 // A duplicate code shows the message next to the code field and
                                 // keeps the modal open.

@@ -37,7 +37,7 @@ namespace Welririx.Billing.Tests
         [InlineData("set ebEmployeeName E7;set ddbStatus 3", "(2 rows)")]
         [InlineData("set ebCheckNumber 503;set ddbStatus 3", "(1 rows)")]
         [InlineData("set ebReceivedDateFrom 2026-12-02;set ebReceivedDateTo 2026-12-02;set ddbStatus 3", "(1 rows)")]
-        [InlineData("set ebPayAmountFrom 50;set ebPayAmountTo 100;set ddbStatus 3", "(2 rows)")]
+        [InlineData("set ebPayAmountFrom 50;set ebPayAmountTo 100;set ddbStatus 3", "(3 rows)")]
         [InlineData("set ebAccountNumber 100;set ddbStatus 3;set ddbNSFType 1", "(0 rows)")]
         [InlineData("set ebAccountNumber 100;set ddbStatus 3;set ddbNSFType 2", "(4 rows)")]
         public void IndividualSearchNarrowsByEachCriterion(string criteria, string rows)
