@@ -509,8 +509,8 @@ namespace Welririx.Billing
       {
         string sDirectoryPath = Converter.CastToString(p_objFolderInfo[0]);
         // A trailing separator is added when missing, so a file name can be appended directly.
-        string sCheckForSpritCharacter = sDirectoryPath.Substring(sDirectoryPath.Length - 1);
-        if (sCheckForSpritCharacter != @"\" && sCheckForSpritCharacter != "/")
+        string sLastCharacter = sDirectoryPath.Substring(sDirectoryPath.Length - 1);
+        if (sLastCharacter != @"\" && sLastCharacter != "/")
         {
           sDirectoryPath += @"\";
         }
@@ -687,10 +687,10 @@ namespace Welririx.Billing
         }
         else
         {
-          object objShowReviewedHnsenState = GetStateValue(m_SVShowReviewdFlag);
-          if (objShowReviewedHnsenState != null)
+          object objShowReviewedFlagState = GetStateValue(m_SVShowReviewdFlag);
+          if (objShowReviewedFlagState != null)
           {
-            bIsShowReviewed = (bool)objShowReviewedHnsenState;
+            bIsShowReviewed = (bool)objShowReviewedFlagState;
           }
         }
         CheckBox cbShowReviewed = FindControl(m_cbSHOWREVIEWED) as CheckBox;
@@ -786,16 +786,16 @@ namespace Welririx.Billing
       Result oResult = Result.Success;
       if (oResult.IsSuccess)
       {
-        GridState gsCategoryResolved = GetControlValueContaining(GetDecoratedName("gdUnresolvedFileDetails")) as GridState;
-        if (gsCategoryResolved != null)
+        GridState gsCategoryUnresolved = GetControlValueContaining(GetDecoratedName("gdUnresolvedFileDetails")) as GridState;
+        if (gsCategoryUnresolved != null)
         {
-          DataTable dtNSFImportActivityDetails = gsCategoryResolved.Data.Table;
+          DataTable dtNSFImportActivityDetails = gsCategoryUnresolved.Data.Table;
           if (oResult.IsSuccess)
           {
             oResult += FilterNSFImportActivityDetailsRecords(ref dtNSFImportActivityDetails, CategoryType.Unresolved, true);
           }
           oResult += DisplaySummaryNSFImportActivityDetails(ref dtNSFImportActivityDetails, CategoryType.Unresolved, true);
-          oResult += gsCategoryResolved.Refresh(true);
+          oResult += gsCategoryUnresolved.Refresh(true);
         }
         else
         {
@@ -816,16 +816,16 @@ namespace Welririx.Billing
       Result oResult = Result.Success;
       if (oResult.IsSuccess)
       {
-        GridState gsCategoryResolved = GetControlValueContaining(GetDecoratedName("gdUnresolvedFileDetails")) as GridState;
-        if (gsCategoryResolved != null)
+        GridState gsCategoryUnresolved = GetControlValueContaining(GetDecoratedName("gdUnresolvedFileDetails")) as GridState;
+        if (gsCategoryUnresolved != null)
         {
-          DataTable dtNSFImportActivityDetails = gsCategoryResolved.Data.Table;
+          DataTable dtNSFImportActivityDetails = gsCategoryUnresolved.Data.Table;
           if (oResult.IsSuccess)
           {
             oResult += FilterNSFImportActivityDetailsRecords(ref dtNSFImportActivityDetails, CategoryType.Unresolved, false);
           }
           oResult += DisplaySummaryNSFImportActivityDetails(ref dtNSFImportActivityDetails, CategoryType.Unresolved, false);
-          oResult += gsCategoryResolved.Refresh(true);
+          oResult += gsCategoryUnresolved.Refresh(true);
         }
         else
         {

@@ -330,7 +330,7 @@ namespace Welririx.Billing
         {
             Result l_objresult = Result.Success;
             DBOperativeCollection l_cDBOperativeCollection = new DBOperativeCollection();
-            DataTable m_dtNSFImportActivityTable = new DataTable();
+            DataTable l_dtNSFImportActivityTable = new DataTable();
             INSFImportActivityDetailsCollection objNSFImportActivityDetailsCollection = NewComponent(m_NSFIMPORTACTIVITYDETAILSCOLLECTIONMoniker, CurrentUser) as INSFImportActivityDetailsCollection;
             if (objNSFImportActivityDetailsCollection != null)
             {
@@ -351,7 +351,7 @@ namespace Welririx.Billing
 
                 // The results go into state only on success, so a failed search leaves the
                 // previous table in place for the tabs.
-                l_objresult += objNSFImportActivityDetailsCollection.LoadImportActivityDetails(ref m_dtNSFImportActivityTable, l_cDBOperativeCollection, 0);
+                l_objresult += objNSFImportActivityDetailsCollection.LoadImportActivityDetails(ref l_dtNSFImportActivityTable, l_cDBOperativeCollection, 0);
 
             }
             else
@@ -360,7 +360,7 @@ namespace Welririx.Billing
             }
             if (l_objresult.IsSuccess)
             {
-                this.SaveStateValue(m_dtIMPORTFILEDATATABLE, m_dtNSFImportActivityTable);
+                this.SaveStateValue(m_dtIMPORTFILEDATATABLE, l_dtNSFImportActivityTable);
             }
 
             return l_objresult;
@@ -786,10 +786,10 @@ namespace Welririx.Billing
         public Result OnAccountNumberPopup()
         {
             Result l_objresult = Result.Success;
-            string p_sAccountNumber = Converter.CastToString(GetControlValue(GetDecoratedName("ebAccountNumber")));
-            if (p_sAccountNumber != null)
+            string l_sAccountNumber = Converter.CastToString(GetControlValue(GetDecoratedName("ebAccountNumber")));
+            if (l_sAccountNumber != null)
             {
-                l_objresult += CallChildApplet("Welririx.Billing.AccountNumberPopupApplet", OnAccountNumberPopupClosed, p_sAccountNumber);
+                l_objresult += CallChildApplet("Welririx.Billing.AccountNumberPopupApplet", OnAccountNumberPopupClosed, l_sAccountNumber);
             }
             else
             {
@@ -951,33 +951,33 @@ namespace Welririx.Billing
         {
             Result l_objresult = Result.Success;
             bool l_bIndividualPayemntsGrid = NullDefault.BoolDefault;
-            GridState l_gsCategroryResolved = GetControlValueContaining("gdUnresolvedFileDetails") as GridState;
-            if (l_gsCategroryResolved == null)
+            GridState l_gsNSFImportActivityDetailsGrid = GetControlValueContaining("gdUnresolvedFileDetails") as GridState;
+            if (l_gsNSFImportActivityDetailsGrid == null)
             {
-                l_gsCategroryResolved = GetControlValueContaining("gdIndividualPaymentsDetails") as GridState;
+                l_gsNSFImportActivityDetailsGrid = GetControlValueContaining("gdIndividualPaymentsDetails") as GridState;
                 l_bIndividualPayemntsGrid = true;
             }
             var l_objtable = GetStateValue(m_dtIMPORTFILEDATATABLE);
             DataTable l_dtNSFImportActivityDeatils = new DataTable();
-            if (l_gsCategroryResolved != null)
+            if (l_gsNSFImportActivityDetailsGrid != null)
             {
-                if (l_gsCategroryResolved.SelectedRows.Count > 0)
+                if (l_gsNSFImportActivityDetailsGrid.SelectedRows.Count > 0)
                 {
                     INSFImportActivityDetails l_objNSFImportActivityDetails = NewComponent(m_NSFIMPORTACTIVITYDETAILSMoniker, CurrentUser) as INSFImportActivityDetails;
                     if (l_objNSFImportActivityDetails != null)
                     {
-                        int l_iNSFActivityDetailsReRunCount = NullDefault.IntDefault;
-                        for (int i = 0; i < l_gsCategroryResolved.SelectedRows.Count; i++)
+                        int l_iNotResolvedPaymentsCount = NullDefault.IntDefault;
+                        for (int i = 0; i < l_gsNSFImportActivityDetailsGrid.SelectedRows.Count; i++)
                         {
                             // Rows whose exception is a missing file header are skipped and never
                             // rerun. The comparison uses the descriptive, spaced form already
                             // stored in the grid.
-                            if (Converter.CastToString(l_gsCategroryResolved.SelectedRows[i].Cells["gcException"].Value) != DescriptiveEnumString(Converter.CastToString(NSFProcessException.FileHeaderRecordMissing)))
+                            if (Converter.CastToString(l_gsNSFImportActivityDetailsGrid.SelectedRows[i].Cells["gcException"].Value) != DescriptiveEnumString(Converter.CastToString(NSFProcessException.FileHeaderRecordMissing)))
                             {
                                 l_objresult += l_objNSFImportActivityDetails.Clear();
                                 if (l_objresult.IsSuccess)
                                 {
-                                    l_objNSFImportActivityDetails.NSFImportActivityDetailsKey = Converter.CastToInt(l_gsCategroryResolved.SelectedRows[i].Cells["gcImportAcitvityDetailsKey"].Value);
+                                    l_objNSFImportActivityDetails.NSFImportActivityDetailsKey = Converter.CastToInt(l_gsNSFImportActivityDetailsGrid.SelectedRows[i].Cells["gcImportAcitvityDetailsKey"].Value);
                                     l_objresult += l_objNSFImportActivityDetails.LoadByKey();
                                 }
                                 if (l_objresult.IsSuccess)
@@ -995,7 +995,7 @@ namespace Welririx.Billing
                                 // the stored table rather than reloading the tab. OnSearchClick
                                 // clears it again with each new search.
                                 SaveStateValue(m_SVbNSFImportActivityRerunFlag, true);
-                                if (l_gsCategroryResolved != null)
+                                if (l_gsNSFImportActivityDetailsGrid != null)
                                 {
                                     l_objresult += UpdateRecordsInNSFImportActivityDataTable(l_objNSFImportActivityDetails);
                                 }
@@ -1004,34 +1004,34 @@ namespace Welririx.Billing
                                 // reports.
                                 if (!l_objNSFImportActivityDetails.IsResolved)
                                 {
-                                    l_iNSFActivityDetailsReRunCount += 1;
+                                    l_iNotResolvedPaymentsCount += 1;
                                 }
                             }
                         }
                         if (l_objresult.IsSuccess)
                         {
-                            l_dtNSFImportActivityDeatils = l_gsCategroryResolved.Data.Table;
+                            l_dtNSFImportActivityDeatils = l_gsNSFImportActivityDetailsGrid.Data.Table;
                             //This is only for individual payments grid since this will diplay only tab name and its detaisl.
                             if (!l_bIndividualPayemntsGrid)
                             {
                                 l_objresult += DisplaySummaryNSFImportActivityDetails(ref l_dtNSFImportActivityDeatils, TabType.Unresolved, true);
                             }
-                            if (l_gsCategroryResolved != null)
+                            if (l_gsNSFImportActivityDetailsGrid != null)
                             {
                                 // After a rerun the grid shows only rows that are still
                                 // unresolved. This also hides rows that have been reviewed but not
                                 // resolved.
-                                l_gsCategroryResolved.Data.Table.DefaultView.RowFilter = "gcIsResolved ='N'";
-                                l_objresult += l_gsCategroryResolved.Refresh(true);
+                                l_gsNSFImportActivityDetailsGrid.Data.Table.DefaultView.RowFilter = "gcIsResolved ='N'";
+                                l_objresult += l_gsNSFImportActivityDetailsGrid.Refresh(true);
                             }
                             if (l_objresult.IsSuccess)
                             {
-                                l_objresult += AssignColorToNSFGrid(null, ref l_dtNSFImportActivityDeatils, l_gsCategroryResolved);
+                                l_objresult += AssignColorToNSFGrid(null, ref l_dtNSFImportActivityDeatils, l_gsNSFImportActivityDetailsGrid);
                             }
                         }
-                        if (l_objresult.IsSuccess && l_iNSFActivityDetailsReRunCount > 0)
+                        if (l_objresult.IsSuccess && l_iNotResolvedPaymentsCount > 0)
                         {
-                            l_objresult += DisplayMessage("PaymentsNotResolved", CmdShowMessageBox.MessageBoxType.Warning, Converter.CastToString(l_iNSFActivityDetailsReRunCount));
+                            l_objresult += DisplayMessage("PaymentsNotResolved", CmdShowMessageBox.MessageBoxType.Warning, Converter.CastToString(l_iNotResolvedPaymentsCount));
                         }
                     }
                     else
@@ -1882,7 +1882,7 @@ namespace Welririx.Billing
                     {
                         // When a row fails to update, the failure is counted and the result is
                         // reset to success, so the loop moves on; one warning gives the total.
-                        int l_iNSFActivityDetailsReReviewedCount = NullDefault.IntDefault;
+                        int l_iNotReviewedPaymentsCount = NullDefault.IntDefault;
                         for (int i = 0; i < p_gsNSFImportActivityDetailsGrid.SelectedRows.Count; i++)
                         {
                             // Cell 0 of the selected row is read as the activity-details key, so
@@ -1914,16 +1914,16 @@ namespace Welririx.Billing
                                 }
                                 if (!l_objresult.IsSuccess)
                                 {
-                                    l_iNSFActivityDetailsReReviewedCount += 1;
+                                    l_iNotReviewedPaymentsCount += 1;
                                     l_objresult = Result.Success;
                                 }
                             }
 
 
                         }
-                        if (l_objresult.IsSuccess && l_iNSFActivityDetailsReReviewedCount > 0)
+                        if (l_objresult.IsSuccess && l_iNotReviewedPaymentsCount > 0)
                         {
-                            l_objresult += DisplayMessage("PaymentsNotReviewed", CmdShowMessageBox.MessageBoxType.Warning, Converter.CastToString(l_iNSFActivityDetailsReReviewedCount));
+                            l_objresult += DisplayMessage("PaymentsNotReviewed", CmdShowMessageBox.MessageBoxType.Warning, Converter.CastToString(l_iNotReviewedPaymentsCount));
                         }
                         if (l_objresult.IsSuccess)
                         {

@@ -500,7 +500,7 @@ namespace Welririx.Billing
 
             DBOperativeCollection oOperativesNSFImportActivity = new DBOperativeCollection();
 
-            DBOperativeCollection oNSDLogicalOperator = new DBOperativeCollection();
+            DBOperativeCollection oNSFLogicalOperator = new DBOperativeCollection();
 
             oOperativesNSFImportActivity.Add(new IDOperativeByCommonID("Billing", "NSFImportActivity.NSFImportActivityKey"));
             oOperativesNSFImportActivity.Add(new IDOperativeByCommonID("Billing", "NSFImportActivity.NSFFileName"));
@@ -511,7 +511,7 @@ namespace Welririx.Billing
             // flag and an excluded activity key.
             string FromFirstPart = @"SELECT DISTINCT A.NSFIMPORTACTIVITYKEY FROM BILLING.NSFIMPORTACTIVITYDETAILS A WHERE A.RESOLVEDFLAG={0} AND A.REVIEWEDFLAG={1} AND A.NSFIMPORTACTIVITYKEY <> {2}";
             
-            oNSDLogicalOperator.Add(new IDOperativeByCommonID("Billing", "NSFImportActivity.NSFImportActivityKey", ComparisonOperator.InSubSelect, new IDOpFreeForm(FromFirstPart, new Object [] {"N","N", 1})));
+            oNSFLogicalOperator.Add(new IDOperativeByCommonID("Billing", "NSFImportActivity.NSFImportActivityKey", ComparisonOperator.InSubSelect, new IDOpFreeForm(FromFirstPart, new Object [] {"N","N", 1})));
                        
 
             if (oResult.IsSuccess)
@@ -526,7 +526,7 @@ namespace Welririx.Billing
 
             if (oResult.IsSuccess)
             {
-                oResult += dsNSFImportActivity.Select_AsSingleTable(oOperativesNSFImportActivity, oNSDLogicalOperator, ref p_dsNSFImportActivity);
+                oResult += dsNSFImportActivity.Select_AsSingleTable(oOperativesNSFImportActivity, oNSFLogicalOperator, ref p_dsNSFImportActivity);
             }
             return oResult;
 
