@@ -1228,7 +1228,7 @@ namespace Welririx.Billing
         }
 
       }
-      else if (resReturnResult.Code == 47000) //Not found error from Local database.
+      else if (resReturnResult.Code == ServerCodes.FILENOTFOUND) //Not found error from Local database.
       {
         resReturnResult = DisplayMessage("FILENOTFOUND", CmdShowMessageBox.MessageBoxType.Error, NullDefault.StringDefault); //display FIleNot found.
       }
@@ -1527,13 +1527,11 @@ namespace Welririx.Billing
     {
       Result resReturnResult = Result.Success;
       IPayment objPayment = Welririx.Core.ServerApplication.NewComponent("Welririx.Billing.Payment", CurrentUser) as IPayment;
-      string sNSFPaymentWriterState = NullDefault.StringDefault;
       foreach (DataRow row in p_dtDtNSFImportActivityDetailsRows)
       {
         resReturnResult += objPayment.Clear(); //Reste
         objPayment.PaymentKey = p_objNSFImportActivityDetails.PaymentIdentifier;
         resReturnResult += objPayment.LoadByKey(); //Get Payment Details.
-        sNSFPaymentWriterState = NullDefault.StringDefault;
         if (objPayment != null)
         {
           row["gcPaymentBatchIdentifier"] = p_objNSFImportActivityDetails.PaymentBatch.Number; //assign new values.
@@ -1556,7 +1554,7 @@ namespace Welririx.Billing
           row["gcEmployee"] = p_objNSFImportActivityDetails.Employee.EmployeeID;
           row["gcPaymentType"] = DescriptiveEnumString(Converter.CastToString(p_objNSFImportActivityDetails.NSFImportActivity.PaymentType));
           // The payment writer column is always reset to the empty default on rerun.
-          row["gcPaymentWriter"] = sNSFPaymentWriterState;
+          row["gcPaymentWriter"] = NullDefault.StringDefault;
           row["gcRerun"] = p_objNSFImportActivityDetails.IsRerun ? "Y" : "N";
           row["gcExceptionDescription"] = p_objNSFImportActivityDetails.ExceptionDescription;
           row["gcIsResolved"] = p_objNSFImportActivityDetails.IsResolved ? "Y" : "N"; //set with updated value
@@ -1686,7 +1684,7 @@ namespace Welririx.Billing
         foreach (Button btn in objNavigationBar.Controls) // Iterates buttons and sets.
         {
 
-          if (btn.ID.ToString().Equals("btnRUN"))
+          if (btn.ID.Equals("btnRUN"))
           {
             // On the view of an existing batch, Run is hidden because that import has already been
             // processed.

@@ -451,8 +451,6 @@ namespace Welririx.Billing
                 var l_gsUnresolvedGridState = GetControlValueContaining(GetDecoratedName("gdUnresolvedFileDetails")) as GridState;
                 if (l_gsUnresolvedGridState != null)
                 {
-                    DataTable l_dt = l_gsUnresolvedGridState.Data.Table;
-
                     if (l_objresult.IsSuccess)
                     {
                         l_objresult += FilterDataTableForTabType("gdUnresolvedFileDetails", TabType.Unresolved, true);
@@ -477,8 +475,6 @@ namespace Welririx.Billing
                 var l_gsUnresolvedGridState = GetControlValueContaining(GetDecoratedName("gdUnresolvedFileDetails")) as GridState;
                 if (l_gsUnresolvedGridState != null)
                 {
-                    DataTable l_dt = l_gsUnresolvedGridState.Data.Table;
-
                     if (l_objresult.IsSuccess)
                     {
                         l_objresult += FilterDataTableForTabType("gdUnresolvedFileDetails", TabType.Unresolved, false);
@@ -727,8 +723,7 @@ namespace Welririx.Billing
                 var l_objtable = GetStateValue(m_dtIMPORTFILEDATATABLE);
                 if (l_objtable != null)
                 {
-                    DataTable l_dt = new DataTable();
-                    l_dt = (DataTable)l_objtable;
+                    DataTable l_dt = (DataTable)l_objtable;
                     l_objresult += DisplaySummaryNSFImportActivityDetails(ref l_dt, TabType.Resolved, true);
                     if (l_objresult.IsSuccess)
                     {
@@ -957,7 +952,6 @@ namespace Welririx.Billing
                 l_gsNSFImportActivityDetailsGrid = GetControlValueContaining("gdIndividualPaymentsDetails") as GridState;
                 l_bIndividualPayemntsGrid = true;
             }
-            var l_objtable = GetStateValue(m_dtIMPORTFILEDATATABLE);
             DataTable l_dtNSFImportActivityDeatils = new DataTable();
             if (l_gsNSFImportActivityDetailsGrid != null)
             {
@@ -1309,7 +1303,6 @@ namespace Welririx.Billing
             {
                 var ldtFromDate = Convert.ToDateTime(GetControlValueContaining("ebReceivedDateFrom"));
                 var ldtToDate = Convert.ToDateTime(GetControlValueContaining("ebReceivedDateTo"));
-                var liNSFActivity = Converter.CastToInt(GetControlValueContaining("ebNSFActivity"));
                 // Searching by account identifier and by employee ID at the same time is rejected
                 // as invalid criteria.
                 if (l_objNSFImportActivityDetails.AccountIdentifier != NullDefault.StringDefault
@@ -1478,8 +1471,7 @@ namespace Welririx.Billing
             // applied to the grid's current table, not to the stored copy.
             if (l_objTableNSFImportActivity != null)
             {
-                DataTable l_dtNSFImportActivity = new DataTable();
-                l_dtNSFImportActivity = l_grdDataTableGrid.Data.Table;
+                DataTable l_dtNSFImportActivity = l_grdDataTableGrid.Data.Table;
                 if (p_eTabType == TabType.Resolved)
                 {
                     l_dtNSFImportActivity.DefaultView.RowFilter = "gcIsResolved = 'Y' ";
@@ -1514,11 +1506,10 @@ namespace Welririx.Billing
             bool l_bShowReviewed = NullDefault.BoolDefault;
             if (l_objtable != null)
             {
-                DataTable l_dtNSFImportActivity = new DataTable();
                 // The table is copied so that the row filters and enum conversions below do not
                 // change the table held in state. Other tabs read that stored table and expect it
                 // unfiltered.
-                l_dtNSFImportActivity = ((DataTable)l_objtable).Copy();
+                DataTable l_dtNSFImportActivity = ((DataTable)l_objtable).Copy();
                 if (l_objresult.IsSuccess)
                 {
                     l_objresult += SetEnumStringForPaymentTypeAndExceptionType(ref l_dtNSFImportActivity);
@@ -1723,10 +1714,9 @@ namespace Welririx.Billing
             if (l_objresult.IsSuccess)
             {
                 var l_objtable = GetStateValue(m_dtIMPORTFILEDATATABLE);
-                DataTable l_dtNSFImportActivity = new DataTable();
                 if (l_objtable != null)
                 {
-                    l_dtNSFImportActivity = (DataTable)l_objtable;
+                    DataTable l_dtNSFImportActivity = (DataTable)l_objtable;
 
                     DataRow[] l_dtDtNSFImportActivityDetailsRows = l_dtNSFImportActivity.Select("gcImportAcitvityDetailsKey=" + p_objNSFImportActivityDetails.NSFImportActivityDetailsKey);
                     l_objresult += SetRerunUpdatedValueInDataRow(ref l_dtDtNSFImportActivityDetailsRows, p_objNSFImportActivityDetails);
@@ -1769,9 +1759,8 @@ namespace Welririx.Billing
             foreach (DataRow l_dtDtNSFImportActivityDetailsRow in p_dtDtNSFImportActivityDetailsRows)
             {
                 l_objresult += l_objPayment.Clear();
-                l_objPayment.PaymentKey = p_objNSFImportActivityDetails.PaymentIdentifier; ;
+                l_objPayment.PaymentKey = p_objNSFImportActivityDetails.PaymentIdentifier;
                 l_objresult += l_objPayment.LoadByKey();
-                string l_sPaymentWriter = NullDefault.StringDefault;
                 if (l_objPayment != null)
                 {
                     l_dtDtNSFImportActivityDetailsRow["gcPaymentBatchIdentifier"] = p_objNSFImportActivityDetails.PaymentBatch.Number;
@@ -1795,7 +1784,7 @@ namespace Welririx.Billing
                     l_dtDtNSFImportActivityDetailsRow["gcException"] = DescriptiveEnumString(p_objNSFImportActivityDetails.NSFProcessException.ToString());
                     l_dtDtNSFImportActivityDetailsRow["gcEmployee"] = p_objNSFImportActivityDetails.Employee.EmployeeID;
                     l_dtDtNSFImportActivityDetailsRow["gcPaymentType"] = DescriptiveEnumString(Converter.CastToString(p_objNSFImportActivityDetails.NSFImportActivity.PaymentType));
-                    l_dtDtNSFImportActivityDetailsRow["gcPaymentWriter"] = l_sPaymentWriter;
+                    l_dtDtNSFImportActivityDetailsRow["gcPaymentWriter"] = NullDefault.StringDefault;
                     l_dtDtNSFImportActivityDetailsRow["gcRerun"] = p_objNSFImportActivityDetails.IsRerun ? "Y" : "N";
                     l_dtDtNSFImportActivityDetailsRow["gcExceptionDescription"] = p_objNSFImportActivityDetails.ExceptionDescription;
                     l_dtDtNSFImportActivityDetailsRow["gcIsResolved"] = p_objNSFImportActivityDetails.IsResolved ? "Y" : "N";

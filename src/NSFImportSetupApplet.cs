@@ -392,7 +392,7 @@ namespace Welririx.Billing
                 DropDownBox ddNSFImportTemplate = (DropDownBox)FindControl(m_DropDownNSFImportTemplate);
                 
                 // Get NSFImportSetup from compList
-                INSFImportSetup objNSFImportSetup = CompList.GetByID(m_NSFIMPORTSETUP) as INSFImportSetup; ;
+                INSFImportSetup objNSFImportSetup = CompList.GetByID(m_NSFIMPORTSETUP) as INSFImportSetup;
                 // The dropdown is cast without a null check, so a missing ddNSFImportTemplate
                 // control throws inside this block.
                 if (objNSFImportSetup != null)

@@ -219,7 +219,7 @@ namespace Welririx.Billing
                     }
                     else
                     {
-                        loResult += new Result(this, 0, ResultSeverity.Error, "Null objNSFImportActivityDetailsFields Object in OnClickReviewed");
+                        loResult += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null objNSFImportActivityDetailsFields Object in OnClickReviewed");
                     }
                 }
                 else
@@ -347,7 +347,7 @@ namespace Welririx.Billing
         /// </summary>
         void AfterDataSourcePage(object sender, PagerEventArgs e)
         {
-            Result loResult = PopulateNSFImportGrid((DataTablePager)((object)e.Pager), ref childTable);
+            Result loResult = PopulateNSFImportGrid(e.Pager, ref childTable);
             if (loResult.HasFailed)
                 throw new ResultException(loResult);
         }// AfterDataSourcePage
@@ -411,7 +411,6 @@ namespace Welririx.Billing
         {
             Result oResult = Result.Success;
 
-            INSFImportActivity NSFImportActivityFields = NewComponent<INSFImportActivity>();
             childTable.Clear();
 
             INSFImportActivityDetailsCollection NSFImportActivityDetailsFields = NewComponent<INSFImportActivityDetailsCollection>();

@@ -307,7 +307,7 @@ namespace Welririx.Billing
                                     result += paymentReversalReason.Delete();
 
                                     // Check for 6012 Sql error message. Show common message when cannot delete record.
-                                    if (result.Code == 6012L)
+                                    if (result.Code == ServerCodes.DELETEBLOCKED)
                                     {
                                         // Error code 6012 is turned into an informational message
                                         // box, and the result is reset to success. A blocked
@@ -474,7 +474,7 @@ namespace Welririx.Billing
                 // Loop through the controls in the Nav bar and hide the Select button.
                 foreach (Button button in navBar.Controls)
                 {
-                    if (button.ID.ToString().Equals("SearchSelectButton"))
+                    if (button.ID.Equals("SearchSelectButton"))
                     {
                         button.Visible = false;
                     }
